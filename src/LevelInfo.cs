@@ -1,0 +1,86 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// 算法不严谨，人工输入函数，没有计算输入设计
+/// </summary>
+public class LevelInfo:MonoBehaviour
+{
+    int le = 0;
+
+    public List<Level> leveInfo;
+    /// <summary>
+    /// Levels are filled in the constructor, so the list holds 24 entries in level order regardless
+    /// of inspector edits.
+    /// </summary>
+    public LevelInfo()
+    {
+        List<Level> list = new List<Level>();
+        // Index equals level minus 1; GameManager and Center index the list that way, and Win
+        // assumes exactly 24 levels.
+        list.Add(new Level() { level = 1, initNedele = 14, shootNeedle = 5,dir=true });
+        list.Add(new Level() { level = 2, initNedele = 15, shootNeedle = 5, dir = true });
+        list.Add(new Level() { level = 3, initNedele = 16, shootNeedle = 5, dir = true });        
+        list.Add(new Level() { level = 4, initNedele = 17, shootNeedle = 4, dir = false });      
+        list.Add(new Level() { level = 5, initNedele = 18, shootNeedle = 4, dir = false });   
+
+        list.Add(new Level() { level = 6, initNedele = 10, shootNeedle = 10, dir = true });
+        list.Add(new Level() { level = 7, initNedele = 12, shootNeedle = 10, dir = true });
+        list.Add(new Level() { level = 8, initNedele = 10, shootNeedle = 14, dir = false });
+
+        list.Add(new Level() { level = 9, initNedele = 18, shootNeedle = 5, dir = true });
+        list.Add(new Level() { level = 10, initNedele = 18, shootNeedle = 6, dir = true });
+        list.Add(new Level() { level = 11, initNedele = 19, shootNeedle = 5, dir = false });
+        list.Add(new Level() { level = 12, initNedele = 19, shootNeedle = 6, dir = false });
+
+        list.Add(new Level() { level = 13, initNedele = 14, shootNeedle = 12, dir = false });
+        list.Add(new Level() { level = 14, initNedele = 12, shootNeedle = 14, dir = true });
+
+        list.Add(new Level() { level = 15, initNedele = 20, shootNeedle = 4, dir = false });
+        list.Add(new Level() { level = 16, initNedele = 20, shootNeedle = 5, dir = true });
+        list.Add(new Level() { level = 17, initNedele = 21, shootNeedle = 4, dir = true });
+        list.Add(new Level() { level = 18, initNedele = 21, shootNeedle = 5, dir = false });
+
+        list.Add(new Level() { level = 19, initNedele = 22, shootNeedle = 3, dir = false });
+        list.Add(new Level() { level = 20, initNedele = 22, shootNeedle = 5, dir = true });
+
+        list.Add(new Level() { level = 21, initNedele = 23, shootNeedle = 3, dir = false });
+        list.Add(new Level() { level = 22, initNedele = 23, shootNeedle = 5, dir = true });
+
+        list.Add(new Level() { level = 23, initNedele = 24, shootNeedle = 3, dir = false });
+        // dir true turns the disc toward Vector3.forward, false toward Vector3.back.
+        list.Add(new Level() { level = 24, initNedele = 24, shootNeedle = 4, dir = true });
+
+        leveInfo = list;
+    }
+
+    public void Update() 
+    {
+        // Right-click logs the next level's data; it reads past the list after 24 clicks.
+        if(Input.GetMouseButtonDown(1))
+        {
+            Debug.Log(leveInfo[le].level + ":" + leveInfo[le].initNedele + ":" + leveInfo[le].shootNeedle);
+            le++;
+        }
+    }
+}
+
+ public  class  Level
+    {
+        /// <summary>
+        /// 关卡编号
+        /// </summary>
+        public int level;
+        /// <summary>
+        /// 初始针数
+        /// </summary>
+        public int initNedele;
+        /// <summary>
+        /// 玩家一次发针数
+        /// </summary>
+        public int shootNeedle;
+        /// <summary>
+        /// 方向
+        /// </summary>
+        public bool dir;
+    }

@@ -47,7 +47,7 @@ public class TipPanel : MonoBehaviour
                 foreach (GameObject obj in image)
                 {
                     y = 1;                   
-                    image[1].transform.localScale = new Vector3(1, y, 1);
+                    obj.transform.localScale = new Vector3(1, y, 1);
                     scale=false;
                 }
             }

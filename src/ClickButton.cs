@@ -123,9 +123,11 @@ public class ClickButton : MonoBehaviour
                 // Snaps to the stored ball height so every shot lands at the same radius.
                 current.transform.position = new Vector3(current.transform.position.x, y, -5.5f);
 
-                // Each landed needle schedules a win check; only the one seen after the last shot
-                // can win.
-                StartCoroutine(DoWin());
+                // Only the last needle fired, landing with no shots left, schedules the win check.
+                if (counts == 0 && current == ballet)
+                {
+                    StartCoroutine(DoWin());
+                }
 
                 yield break;
             }

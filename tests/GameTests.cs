@@ -126,6 +126,8 @@ public class GameTests
         Assert.EndsWith("| Lost | panel hidden", lines[^3]);
         Assert.Equal(lines[^3], lines[^2]);
         Assert.StartsWith("Main | level 1 | balls 5 4 3 | needles 14", lines.Last());
+        // The last shot touches a needle after the shot before it has waited a second on the disc.
+        Assert.Contains("Lost", Play("Start, wait 0.7, Shoot, wait 2.57, Shoot, wait 2.57, Shoot, wait 2.57, Shoot, wait 1.25, Shoot, wait 1"));
     }
 
     [Fact]

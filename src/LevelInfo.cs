@@ -56,11 +56,11 @@ public class LevelInfo:MonoBehaviour
 
     public void Update() 
     {
-        // Right-click logs the next level's data; it reads past the list after 24 clicks.
+        // Right-click logs the next level's data, starting over after the last.
         if(Input.GetMouseButtonDown(1))
         {
             Debug.Log(leveInfo[le].level + ":" + leveInfo[le].initNedele + ":" + leveInfo[le].shootNeedle);
-            le++;
+            le = (le + 1) % leveInfo.Count;
         }
     }
 }

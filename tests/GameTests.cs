@@ -10,7 +10,8 @@ using Xunit;
 public class GameTests
 {
     // Each shot lands in the middle of a gap between the needles that the level starts with.
-    const string FiveShots = "Start, wait 0.7, Shoot, wait 2.57, Shoot, wait 2.57, Shoot, wait 2.57, Shoot, wait 2.57, Shoot";
+    const string FourShots = "Start, wait 0.7, Shoot, wait 2.57, Shoot, wait 2.57, Shoot, wait 2.57, Shoot";
+    const string FiveShots = FourShots + ", wait 2.57, Shoot";
     const string WinLevel1 = FiveShots + ", wait 2.5";
     const string WinLevel24 = "Start, wait 0.4, Shoot, wait 1.5, Shoot, wait 1.5, Shoot, wait 1.5, Shoot, wait 1.5";
 
@@ -127,7 +128,7 @@ public class GameTests
         Assert.Equal(lines[^3], lines[^2]);
         Assert.StartsWith("Main | level 1 | balls 5 4 3 | needles 14", lines.Last());
         // The last shot touches a needle after the shot before it has waited a second on the disc.
-        Assert.Contains("Lost", Play("Start, wait 0.7, Shoot, wait 2.57, Shoot, wait 2.57, Shoot, wait 2.57, Shoot, wait 1.25, Shoot, wait 1"));
+        Assert.Contains("Lost", Play(FourShots + ", wait 1.25, Shoot, wait 1"));
     }
 
     [Fact]

@@ -92,7 +92,7 @@ public class ClickButton : MonoBehaviour
 
             BallText();
 
-            ballet = Instantiate(needle, firstBall.transform.position, Quaternion.identity) as GameObject;
+            ballet = Instantiate(needle, firstBall.transform.position, Quaternion.identity);
             ballet.transform.SetParent(canvas.transform);
             ballet.transform.localScale = new Vector3(1, 1, 1);
 

@@ -143,7 +143,7 @@ public class GameManager : Singleton<GameManager>
     void Init(int level) 
     {
 
-        int n = info.leveInfo[level].initNedele;
+        int n = info.leveInfo[level].initNeedle;
         shoot = info.leveInfo[level].shootNeedle;
 
         Vector3 world = center.transform.position;

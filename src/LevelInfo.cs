@@ -18,38 +18,38 @@ public class LevelInfo:MonoBehaviour
         List<Level> list = new List<Level>();
         // Index equals level minus 1; GameManager and Center index the list that way, and Win
         // assumes exactly 24 levels.
-        list.Add(new Level() { level = 1, initNedele = 14, shootNeedle = 5,dir=true });
-        list.Add(new Level() { level = 2, initNedele = 15, shootNeedle = 5, dir = true });
-        list.Add(new Level() { level = 3, initNedele = 16, shootNeedle = 5, dir = true });        
-        list.Add(new Level() { level = 4, initNedele = 17, shootNeedle = 4, dir = false });      
-        list.Add(new Level() { level = 5, initNedele = 18, shootNeedle = 4, dir = false });   
+        list.Add(new Level() { level = 1, initNeedle = 14, shootNeedle = 5,dir=true });
+        list.Add(new Level() { level = 2, initNeedle = 15, shootNeedle = 5, dir = true });
+        list.Add(new Level() { level = 3, initNeedle = 16, shootNeedle = 5, dir = true });        
+        list.Add(new Level() { level = 4, initNeedle = 17, shootNeedle = 4, dir = false });      
+        list.Add(new Level() { level = 5, initNeedle = 18, shootNeedle = 4, dir = false });   
 
-        list.Add(new Level() { level = 6, initNedele = 10, shootNeedle = 10, dir = true });
-        list.Add(new Level() { level = 7, initNedele = 12, shootNeedle = 10, dir = true });
-        list.Add(new Level() { level = 8, initNedele = 10, shootNeedle = 14, dir = false });
+        list.Add(new Level() { level = 6, initNeedle = 10, shootNeedle = 10, dir = true });
+        list.Add(new Level() { level = 7, initNeedle = 12, shootNeedle = 10, dir = true });
+        list.Add(new Level() { level = 8, initNeedle = 10, shootNeedle = 14, dir = false });
 
-        list.Add(new Level() { level = 9, initNedele = 18, shootNeedle = 5, dir = true });
-        list.Add(new Level() { level = 10, initNedele = 18, shootNeedle = 6, dir = true });
-        list.Add(new Level() { level = 11, initNedele = 19, shootNeedle = 5, dir = false });
-        list.Add(new Level() { level = 12, initNedele = 19, shootNeedle = 6, dir = false });
+        list.Add(new Level() { level = 9, initNeedle = 18, shootNeedle = 5, dir = true });
+        list.Add(new Level() { level = 10, initNeedle = 18, shootNeedle = 6, dir = true });
+        list.Add(new Level() { level = 11, initNeedle = 19, shootNeedle = 5, dir = false });
+        list.Add(new Level() { level = 12, initNeedle = 19, shootNeedle = 6, dir = false });
 
-        list.Add(new Level() { level = 13, initNedele = 14, shootNeedle = 12, dir = false });
-        list.Add(new Level() { level = 14, initNedele = 12, shootNeedle = 14, dir = true });
+        list.Add(new Level() { level = 13, initNeedle = 14, shootNeedle = 12, dir = false });
+        list.Add(new Level() { level = 14, initNeedle = 12, shootNeedle = 14, dir = true });
 
-        list.Add(new Level() { level = 15, initNedele = 20, shootNeedle = 4, dir = false });
-        list.Add(new Level() { level = 16, initNedele = 20, shootNeedle = 5, dir = true });
-        list.Add(new Level() { level = 17, initNedele = 21, shootNeedle = 4, dir = true });
-        list.Add(new Level() { level = 18, initNedele = 21, shootNeedle = 5, dir = false });
+        list.Add(new Level() { level = 15, initNeedle = 20, shootNeedle = 4, dir = false });
+        list.Add(new Level() { level = 16, initNeedle = 20, shootNeedle = 5, dir = true });
+        list.Add(new Level() { level = 17, initNeedle = 21, shootNeedle = 4, dir = true });
+        list.Add(new Level() { level = 18, initNeedle = 21, shootNeedle = 5, dir = false });
 
-        list.Add(new Level() { level = 19, initNedele = 22, shootNeedle = 3, dir = false });
-        list.Add(new Level() { level = 20, initNedele = 22, shootNeedle = 5, dir = true });
+        list.Add(new Level() { level = 19, initNeedle = 22, shootNeedle = 3, dir = false });
+        list.Add(new Level() { level = 20, initNeedle = 22, shootNeedle = 5, dir = true });
 
-        list.Add(new Level() { level = 21, initNedele = 23, shootNeedle = 3, dir = false });
-        list.Add(new Level() { level = 22, initNedele = 23, shootNeedle = 5, dir = true });
+        list.Add(new Level() { level = 21, initNeedle = 23, shootNeedle = 3, dir = false });
+        list.Add(new Level() { level = 22, initNeedle = 23, shootNeedle = 5, dir = true });
 
-        list.Add(new Level() { level = 23, initNedele = 24, shootNeedle = 3, dir = false });
+        list.Add(new Level() { level = 23, initNeedle = 24, shootNeedle = 3, dir = false });
         // dir true turns the disc toward Vector3.forward, false toward Vector3.back.
-        list.Add(new Level() { level = 24, initNedele = 24, shootNeedle = 4, dir = true });
+        list.Add(new Level() { level = 24, initNeedle = 24, shootNeedle = 4, dir = true });
 
         leveInfo = list;
     }
@@ -59,7 +59,7 @@ public class LevelInfo:MonoBehaviour
         // Right-click logs the next level's data, starting over after the last.
         if(Input.GetMouseButtonDown(1))
         {
-            Debug.Log(leveInfo[le].level + ":" + leveInfo[le].initNedele + ":" + leveInfo[le].shootNeedle);
+            Debug.Log(leveInfo[le].level + ":" + leveInfo[le].initNeedle + ":" + leveInfo[le].shootNeedle);
             le = (le + 1) % leveInfo.Count;
         }
     }
@@ -74,7 +74,7 @@ public class LevelInfo:MonoBehaviour
         /// <summary>
         /// 初始针数
         /// </summary>
-        public int initNedele;
+        public int initNeedle;
         /// <summary>
         /// 玩家一次发针数
         /// </summary>

@@ -34,7 +34,7 @@ public class Center : MonoBehaviour
     void Start()
     {
         //获得方向
-        dir = info.leveInfo[PlayerPrefs.GetInt("Level")-1].dir;
+        dir = info.levels[PlayerPrefs.GetInt("Level")-1].dir;
         //计算方向
         dirs = dir ? Vector3.forward : Vector3.back;
 

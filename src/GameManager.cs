@@ -143,8 +143,8 @@ public class GameManager : Singleton<GameManager>
     void Init(int level) 
     {
 
-        int n = info.leveInfo[level].initNeedle;
-        shoot = info.leveInfo[level].shootNeedle;
+        int n = info.levels[level].initNeedle;
+        shoot = info.levels[level].shootNeedle;
 
         Vector3 world = center.transform.position;
         for (int i = 0; i < n; i++)

@@ -8,7 +8,7 @@ public class LevelInfo:MonoBehaviour
 {
     int le = 0;
 
-    public List<Level> leveInfo;
+    public List<Level> levels;
     /// <summary>
     /// Levels are filled in the constructor, so the list holds 24 entries in level order regardless
     /// of inspector edits.
@@ -51,7 +51,7 @@ public class LevelInfo:MonoBehaviour
         // dir true turns the disc toward Vector3.forward, false toward Vector3.back.
         list.Add(new Level() { level = 24, initNeedle = 24, shootNeedle = 4, dir = true });
 
-        leveInfo = list;
+        levels = list;
     }
 
     public void Update() 
@@ -59,8 +59,8 @@ public class LevelInfo:MonoBehaviour
         // Right-click logs the next level's data, starting over after the last.
         if(Input.GetMouseButtonDown(1))
         {
-            Debug.Log(leveInfo[le].level + ":" + leveInfo[le].initNeedle + ":" + leveInfo[le].shootNeedle);
-            le = (le + 1) % leveInfo.Count;
+            Debug.Log(levels[le].level + ":" + levels[le].initNeedle + ":" + levels[le].shootNeedle);
+            le = (le + 1) % levels.Count;
         }
     }
 }

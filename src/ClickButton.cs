@@ -44,7 +44,7 @@ public class ClickButton : MonoBehaviour
     /// <summary>
     ///    发射的针
     /// </summary>    
-    GameObject ballet;
+    GameObject bullet;
 
     /// <summary>
     ///游戏管理
@@ -92,11 +92,11 @@ public class ClickButton : MonoBehaviour
 
             BallText();
 
-            ballet = Instantiate(needle, firstBall.transform.position, Quaternion.identity);
-            ballet.transform.SetParent(canvas.transform);
-            ballet.transform.localScale = new Vector3(1, 1, 1);
+            bullet = Instantiate(needle, firstBall.transform.position, Quaternion.identity);
+            bullet.transform.SetParent(canvas.transform);
+            bullet.transform.localScale = new Vector3(1, 1, 1);
 
-            StartCoroutine(BalletMove());
+            StartCoroutine(BulletMove());
        }
     }
 
@@ -105,11 +105,11 @@ public class ClickButton : MonoBehaviour
     /// 针移动
     /// </summary>
     /// <returns></returns>    
-   IEnumerator BalletMove() 
+   IEnumerator BulletMove() 
     {
-        // Captures the needle locally because ballet is overwritten by the next click while this
+        // Captures the needle locally because bullet is overwritten by the next click while this
         // one is still flying.
-        GameObject current = ballet;
+        GameObject current = bullet;
         while (shoot)
         {
             current.transform.Translate(Vector2.up * Time.deltaTime * shootSpeed);                  
@@ -124,7 +124,7 @@ public class ClickButton : MonoBehaviour
                 current.transform.position = new Vector3(current.transform.position.x, y, -5.5f);
 
                 // Only the last needle fired, landing with no shots left, schedules the win check.
-                if (counts == 0 && current == ballet)
+                if (counts == 0 && current == bullet)
                 {
                     StartCoroutine(DoWin());
                 }

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class SoundManager : Singleton<SoundManager>
 {
-    AudioSource Play;
+    AudioSource audioSource;
     public SoundManager() { }
 	protected override void Awake()
 	{
 		base.Awake ();
-		Play = gameObject.GetComponent<AudioSource> ();
+		audioSource = gameObject.GetComponent<AudioSource> ();
 		// The object survives scene loads, so the sound setting persists across levels.
 		DontDestroyOnLoad (this);
 	}
@@ -15,16 +15,15 @@ public class SoundManager : Singleton<SoundManager>
 	public void SoundOn()
 	{
 		// AudioSource volume is clamped to 0 to 1, so 100 plays at full volume.
-		Play.volume = 100;
-		Play.Play ();
-			return;
+		audioSource.volume = 100;
+		audioSource.Play ();
 	}
 	/// <summary>
 	/// Only mutes; the clip is not stopped.
 	/// </summary>
 	public void SoundOff()
 	{
-		Play.volume = 0;
+		audioSource.volume = 0;
 	}
 
 
